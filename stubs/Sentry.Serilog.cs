@@ -43,7 +43,7 @@ namespace Sentry.Serilog
             var message = logEvent.RenderMessage();
             if (logEvent.Level >= options.MinimumEventLevel)
             {
-                // Sentry's levels start at Debug, one below Serilog's
+                // Sentry's levels are Serilog's less one, Verbose taken as Debug
                 var level = (SentryLevel)Math.Max(0, (int)logEvent.Level - 1);
                 SentrySdk.CaptureEvent(new SentryEvent(logEvent.Exception) { Message = message, Level = level });
             }
