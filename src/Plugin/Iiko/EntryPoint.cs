@@ -67,9 +67,9 @@ namespace Plugin
             item.DefaultTags.Add("TerminalId", terminal.Id.ToString());
             item.DefaultTags.Add("TerminalName", terminal.Name);
 
-            var restoraunt = PluginContext.Operations.GetHostRestaurant();
-            item.DefaultTags.Add("RestaurantName", restoraunt.Name);
-            item.DefaultTags.Add("DepartmentCode", restoraunt.DepartmentCode);
+            var restaurant = PluginContext.Operations.GetHostRestaurant();
+            item.DefaultTags.Add("RestaurantName", restaurant.Name);
+            item.DefaultTags.Add("DepartmentCode", restaurant.DepartmentCode);
         }
 
         public void Dispose()
