@@ -22,7 +22,7 @@ namespace Plugin
                 InitializeComponents();
                 Awesome.Iiko.ViewSession.ViewSession.Initialize();
                 Plugin.Ixtano.Main.Run(subscriptions);
-                Log.Warning("Start project:{ProjectName}, version:{ReleaseVersion}, env:{ReleaseType}", "iiko-ixtano", "0.4.8", "dev");
+                Log.Warning("Start project:{ProjectName}, version:{ReleaseVersion}, env:{ReleaseType}", "iiko-ixtano", Consts.ReleaseVersion, "dev");
             } catch (Exception e){
                 PluginContext.Log.Error(e.Message, e);
             }
@@ -39,7 +39,7 @@ namespace Plugin
             Log.Logger = new LoggerConfiguration()
                 .Enrich.WithProperty("ProjectName", "iiko-ixtano")
                 .Enrich.WithProperty("SourceName", "plugin")
-                .Enrich.WithProperty("ReleaseVersion", "0.4.8")
+                .Enrich.WithProperty("ReleaseVersion", Consts.ReleaseVersion)
                 .Enrich.WithProperty("ReleaseType", "dev")
                 .WriteTo.Sentry(item => {
                 // @formatter:off
@@ -48,12 +48,12 @@ namespace Plugin
                 item.StackTraceMode = Sentry.StackTraceMode.Enhanced;
                 item.MaxBreadcrumbs = 300;
                 item.Environment = "dev";
-                item.Release = "0.4.8";
+                item.Release = Consts.ReleaseVersion;
                 item.MinimumBreadcrumbLevel = Serilog.Events.LogEventLevel.Information;
                 item.MinimumEventLevel = Serilog.Events.LogEventLevel.Warning;
                 item.DefaultTags.Add("ProjectName", "iiko-ixtano");
                 item.DefaultTags.Add("SourceName", "plugin");
-                item.DefaultTags.Add("ReleaseVersion", "0.4.8");
+                item.DefaultTags.Add("ReleaseVersion", Consts.ReleaseVersion);
                 item.DefaultTags.Add("ReleaseType", "dev");
                 AddIikoTags(item);
                 // @formatter:on
